@@ -43,7 +43,7 @@ public class LobbyManager
 	/// </summary>
 	public Stack<string> _sceneStack = new Stack<string>();
 
-	private List<TopVipEntity> _topVipItems = new List<TopVipEntity>();
+	private List<TopVipItem> _topVipItems = new List<TopVipItem>();
 
 	private List<string> _games = new List<string>();
 
@@ -64,7 +64,7 @@ public class LobbyManager
 		}
 	}
 
-	public List<TopVipEntity> TopVipItems
+	public List<TopVipItem> TopVipItems
 	{
 		get
 		{
@@ -72,7 +72,7 @@ public class LobbyManager
 		}
 	}
 
-	public void SetTopVipItem(TopVipEntity item)
+	public void SetTopVipItem(TopVipItem item)
 	{
 		TopVipItems.Add(item);
 	}

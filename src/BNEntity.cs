@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One lobby banner as the server sends it.
+/// </summary>
+[Serializable]
+public class BNEntity
+{
+}

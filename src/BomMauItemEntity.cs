@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One top-up offer of a channel: the chips it gives and its store product id.
+/// </summary>
+[Serializable]
+public class BomMauItemEntity
+{
+	public long amount;
+	public string itemidAndroid;
+}
