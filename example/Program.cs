@@ -167,6 +167,8 @@ public static class Program
         Print("10 profile rename", string.Format("field '{0}', popup shown {1}", panel.inputFieldChangeName.text, panel.popupChangeName.activeSelf));
         panel.OnButtonSetChangeNameClicked();
         PrintNotice("10 profile rename", panel.basePanelTransition.panelBaseTransition.transform);
+        panel.basePanelTransition.HidePanel();
+        Print("10 profile rename", "panel hidden: shown " + panel.basePanelTransition.panelBaseTransition.activeSelf);
 
         PanelChangeNameScript rename = Scene.PanelChangeName();
         rename.SetChangeNameCallback(name => Print("11 rename popup", "change-name callback '" + name + "'"));

@@ -33,12 +33,12 @@ public static class Scene
         return sprite;
     }
 
-    public static T Child<T>(string name, Transform parent) where T : Component, new()
+    private static T Child<T>(string name, Transform parent) where T : Component, new()
     {
         return Node(name, parent).AddComponent<T>();
     }
 
-    public static GameObject Node(string name, Transform parent)
+    private static GameObject Node(string name, Transform parent)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
