@@ -21,10 +21,10 @@ public class PopupTakeOutMoney : MonoBehaviour
     {
         if (inputFieldMoneyCount != null && !String.IsNullOrEmpty(inputFieldMoneyCount.text))
         {
-            // Int32.Parse throws on non-numeric or out-of-range text such as "12a" or
-            // "3000000000". Negative numbers are accepted.
-            int count = Int32.Parse(inputFieldMoneyCount.text);
-            if (_callback != null)
+            // Non-numeric or out-of-range text such as "12a" or "3000000000" is ignored.
+            // Negative numbers are accepted.
+            int count;
+            if (Int32.TryParse(inputFieldMoneyCount.text, out count) && _callback != null)
             {
                 // The field is cleared before the callback, so a callback that fills the field
                 // again keeps its value.

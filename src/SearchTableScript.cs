@@ -27,9 +27,9 @@ public class SearchTableScript : MonoBehaviour
 	{
 		if (inputFieldTableId != null && !string.IsNullOrEmpty(inputFieldTableId.text))
 		{
-			int tableId = int.Parse(inputFieldTableId.text);
+			int tableId;
 
-			if (_callback != null)
+			if (int.TryParse(inputFieldTableId.text, out tableId) && _callback != null)
 			{
 				// The field is cleared before the callback runs, and only when a callback is set.
 				inputFieldTableId.text = string.Empty;

@@ -227,6 +227,8 @@ public class ScriptTests : UnityTest
         popup.OnButtonGetClicked();
         Assert.Equal("", popup.inputFieldMoneyCount.text);
         popup.OnButtonGetClicked();
+        popup.inputFieldMoneyCount.text = "12a";
+        popup.OnButtonGetClicked();
         Assert.Equal(new[] { 2500 }, counts);
         popup.OnButtonMaxClicked();
         Assert.Equal("90000", popup.inputFieldMoneyCount.text);
