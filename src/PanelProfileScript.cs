@@ -103,11 +103,11 @@ public class PanelProfileScript : MonoBehaviour
             // GetIntValue.
             Variable avatarType = ServerConnection.Instance.sfs.MySelf.GetVariable(UserDef.USER_AVATAR_TYPE_VARIABLE);
 
-            foreach (Transform editIcon in transformAvatar)
+            foreach (Transform avatarItem in transformAvatar)
             {
-                if (editIcon.GetComponent<AvatarItemScript>().Index == avatarType.GetIntValue())
+                if (avatarItem.GetComponent<AvatarItemScript>().Index == avatarType.GetIntValue())
                 {
-                    editIcon.GetComponent<AvatarItemScript>().SetCurrentAvatar();
+                    avatarItem.GetComponent<AvatarItemScript>().SetCurrentAvatar();
                     break;
                 }
             }
