@@ -177,33 +177,27 @@ public class LobbyManager
 			{
 				if (item.amount == 1300)
 				{
-					string itemidAndroid = string.Format("{0}.1", Application.identifier);
-					item.itemidAndroid = itemidAndroid;
+					item.itemidAndroid = string.Format("{0}.1", Application.identifier);
 				}
 				else if (item.amount == 6600)
 				{
-					string itemidAndroid = string.Format("{0}.2", Application.identifier);
-					item.itemidAndroid = itemidAndroid;
+					item.itemidAndroid = string.Format("{0}.2", Application.identifier);
 				}
 				else if (item.amount == 13000)
 				{
-					string itemidAndroid = string.Format("{0}.3", Application.identifier);
-					item.itemidAndroid = itemidAndroid;
+					item.itemidAndroid = string.Format("{0}.3", Application.identifier);
 				}
 				else if (item.amount == 26000)
 				{
-					string itemidAndroid = string.Format("{0}.4", Application.identifier);
-					item.itemidAndroid = itemidAndroid;
+					item.itemidAndroid = string.Format("{0}.4", Application.identifier);
 				}
 				else if (item.amount == 66000)
 				{
-					string itemidAndroid = string.Format("{0}.5", Application.identifier);
-					item.itemidAndroid = itemidAndroid;
+					item.itemidAndroid = string.Format("{0}.5", Application.identifier);
 				}
 				else if (item.amount == 132000)
 				{
-					string itemidAndroid = string.Format("{0}.6", Application.identifier);
-					item.itemidAndroid = itemidAndroid;
+					item.itemidAndroid = string.Format("{0}.6", Application.identifier);
 				}
 			}
 
